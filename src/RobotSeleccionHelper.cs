@@ -224,6 +224,8 @@ public class RobotSeleccionHelper : MonoBehaviour
             default:
                 break;
         }
+
+        cambiarImagen(robotClickeado);
         
         // Destroy takes effect at the end of the frame, so old entries disappear then rather than
         // at once.

@@ -7,7 +7,7 @@ public class EndpointsSingleton : Singleton<EndpointsSingleton> {
 
 	protected EndpointsSingleton() {} // guarantee this will be always a singleton only - can't use the constructor!
 
-	private string URL = "http://game-server.example/api/";
+	private string URL = System.Environment.GetEnvironmentVariable("ENDPOINTS_URL") ?? "http://game-server.example/api/";
 
 	public string ping() {
 		return URL + "ping";
@@ -63,6 +63,7 @@ public class EndpointsSingleton : Singleton<EndpointsSingleton> {
 					progresos.Add(Singleton<DataSingleton>.Instance.progresoEscenarioCustomP);
 					int progreso = progresos.Max();
 					if (progreso > 0) {
+						insigniaConseguidaPanel.transform.Find("Panel").Find("Badge").Find("0").gameObject.SetActive(false);
 						insigniaConseguidaPanel.transform.Find("Panel").Find("Badge").Find(progreso.ToString()).gameObject.SetActive(true);
 						switch (progreso) {
 							case 5:

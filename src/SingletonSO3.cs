@@ -1,6 +1,12 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public struct Dialogo {
+}
+
+public struct Pregunta {
+}
+
 public struct Mision {
 	public string nombre;
 	public string descripcion;

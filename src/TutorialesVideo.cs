@@ -36,11 +36,12 @@ public class TutorialesVideo : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops playback early and restores what the coroutine would restore at the end, but the
-    /// coroutine keeps waiting and runs its own ending too.
+    /// Stops playback early: stops the waiting coroutine and restores at once what it would
+    /// restore at the end.
     /// </summary>
     public void parar()
     {
+        StopCoroutine("playCoroutine");
         tutorial.Stop();
         audioSource.Stop();
         Musica.Instance.setVol(0.3f);

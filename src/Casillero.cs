@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Casillero
+{
+    public GameObject componenteGrafico;
+}

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+public static class InitI18nPlanetas {
+
+	public static void en(Dictionary<string, string> d) {
+	}
+
+	public static void es_int(Dictionary<string, string> d) {
+	}
+
+	public static void es_arg(Dictionary<string, string> d) {
+	}
+}
