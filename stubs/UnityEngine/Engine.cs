@@ -162,7 +162,7 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => bajados.Contains(button);
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
 
     public static class Cursor
     {
