@@ -289,7 +289,7 @@ namespace UnityEngine
             set => localRotation = padre == null ? value : Quaternion.Inverse(padre.rotation) * value;
         }
 
-        public Transform parent { get => padre; set => SetParent(value); }
+        public Transform parent => padre;
         public int childCount => hijos.Count;
 
         // World position and rotation are kept.
