@@ -86,9 +86,12 @@ public class ProgramaHelper : MonoBehaviour
         // Stored for actualizarPuntoEjecucion, which divides by it; it must be read before
         // running.
         cantInstrucciones = programaUI.transform.childCount;
-        // Clears any highlight left on the last block by an earlier run. Requires at least one
-        // block, since GetChild(-1) throws on an empty program.
-        programaUI.transform.GetChild(programaUI.transform.childCount - 1).Find("highlight").gameObject.GetComponent<Image>().enabled = false;
+        // Clears any highlight left on the last block by an earlier run; an empty program has
+        // none and gives an empty Programa.
+        if (programaUI.transform.childCount > 0)
+        {
+            programaUI.transform.GetChild(programaUI.transform.childCount - 1).Find("highlight").gameObject.GetComponent<Image>().enabled = false;
+        }
         
         foreach (Transform child in programaUI.transform)
         {

@@ -98,6 +98,8 @@ public class RobotMovimientoHelper : MonoBehaviour
             robot.componenteGrafico.transform.position.y,
             robot.getMapa().getCasilleros()[new Punto(1, 1)].componenteGrafico.transform.position.z);
         robotSeleccionadoUI.transform.rotation = Quaternion.Euler(0f,90f,0f);
+        robot.posicion = new Punto(1, 1);
+        robot.angulo = 90;
     }
     
     /// <summary>

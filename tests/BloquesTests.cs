@@ -184,6 +184,8 @@ public class BloquesTests : Escena
     [Fact]
     public void ConstruirProgramaAnidaEntreEstructuraYFin()
     {
+        (h.pararMark, barra.value) = (true, 0);
+        Assert.True(h.construirPrograma().sentencias.Count == 0 && barra.value == 1 && !h.pararMark);
         var b = new[] { instr, si, repetir, instr, fin, fin, Prefab("EstructuraMientras", "sentenciaEstructura"), fin }.Select(p => Poner(p, prog)).ToArray();
         (M(b[0]).nombre, M(b[0]).operacionAsociada) = ("AV", "av");
         (M(Cond(b[1])).nombre, M(Cond(b[1])).operacionAsociada) = ("HAY", "hay");

@@ -103,6 +103,9 @@ public class RobotsTests : Escena
         h.volver(r);
         Cerca(Sobre(1, 1), m.position);
         Assert.True(m.rotation == Quaternion.Euler(0, 90, 0));
+        r.avanzar();
+        Host.Frame();
+        Cerca(Sobre(2, 1), m.position);
     }
 
     [Fact]
