@@ -37,7 +37,8 @@ public class Dropzone : MonoBehaviour, IDropHandler, IPointerEnterHandler, IPoin
 
     public void OnDrop(PointerEventData eventData)
     {
-        if (eventData.pointerDrag.GetComponent<Draggable>().insertadaAlFinal)
+        Draggable d = eventData.pointerDrag.GetComponent<Draggable>();
+        if (d != null && d.insertadaAlFinal)
         {
             // Value 0 scrolls to the bottom, so a block added at the end stays in view.
             scrollbar.GetComponent<Scrollbar>().value = 0;

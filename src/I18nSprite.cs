@@ -10,6 +10,10 @@ public class I18nSprite : MonoBehaviour {
 		Singleton<EventManager>.Instance.StartListening(EventManager.Events.CAMBIO_IDIOMA, setI18nSprite);
 	}
 
+	void OnDestroy() {
+		Singleton<EventManager>.Instance.StopListening(EventManager.Events.CAMBIO_IDIOMA, setI18nSprite);
+	}
+
 	void setI18nSprite() {
 		if (GetComponent<Image>() != null) {
 			GetComponent<Image>().sprite = Singleton<I18n>.Instance.getSprite(spriteKey);

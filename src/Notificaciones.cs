@@ -13,6 +13,10 @@ public class Notificaciones : MonoBehaviour {
 		notificacionesDisparadas = false;
 		Singleton<EventManager>.Instance.StartListening(EventManager.Events.GUARDAR_LOCAL, juegoGuardado);
 	}
+
+	void OnDestroy() {
+		Singleton<EventManager>.Instance.StopListening(EventManager.Events.GUARDAR_LOCAL, juegoGuardado);
+	}
 	
 	void Update () {
 		if (notificaciones.Count > 0 && !notificacionesDisparadas) {

@@ -45,7 +45,7 @@ public class RobotSeleccionHelper : MonoBehaviour
 
     /// <summary>
     /// The last robot in the list becomes the default selection, but the panel opens on the
-    /// Explorador entry.
+    /// Explorador entry, which selects the Explorador when it is in the list.
     /// </summary>
     public void inicializar(List<Robot> robotsDisponiblesP)
     {

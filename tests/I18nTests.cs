@@ -39,5 +39,9 @@ public class I18nTests : Escena
         var en = I18n.Instance.getSprite("logo");
         Assert.NotSame(arg, en);
         Assert.True(imagen.sprite == en && renderer.sprite == en);
+        Object.Destroy(imagen.gameObject);
+        Host.Frame();
+        I18n.Instance.setIdioma("es_arg");
+        Assert.True(renderer.sprite == arg);
     }
 }

@@ -61,7 +61,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Runs one frame: advances Time.time, then Start (once) and Update on active, enabled
-        /// behaviours, the coroutines whose wait is over, and the pending Destroys.
+        /// behaviours, the coroutines whose wait is over, and the pending Destroys with their OnDestroy.
         /// </summary>
         public static void Frame(float seconds = 0.02f)
         {
@@ -91,6 +91,12 @@ namespace UnityEngine
             corrutinas.RemoveAll(c => c.terminada);
             foreach (var o in pendientes.ToList())
             {
+                // OnDestroy runs on the behaviours that woke, as Unity calls it.
+                var partes = o is GameObject g ? arbol(g).SelectMany(d => d.componentes) : new[] { (Component)o };
+                foreach (var b in partes.OfType<Behaviour>().Where(b => b.despierto && !b.destruido).ToList())
+                {
+                    llamar(b, "OnDestroy");
+                }
                 destruir(o);
             }
             pendientes.Clear();

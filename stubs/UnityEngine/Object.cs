@@ -195,8 +195,14 @@ namespace UnityEngine
         public string tag { get => go.tag; set => go.tag = value; }
         public override string name { get => go.name; set => go.name = value; }
 
-        public T GetComponent<T>() => go.GetComponent<T>();
+        // A destroyed component throws when it is used, as in Unity.
+        public T GetComponent<T>() => destruido ? throw new MissingReferenceException(GetType().Name + " has been destroyed") : go.GetComponent<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public class Behaviour : Component
