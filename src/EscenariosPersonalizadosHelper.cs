@@ -46,22 +46,22 @@ public class EscenariosPersonalizadosHelper : MonoBehaviour
                     {
                         // The level itself is a JSON string inside the "json" field, so it is
                         // parsed a second time.
-                        JSONNode jsonIzq = JSON.Parse(escenario["json"]);
+                        JSONNode jsonEscenario = JSON.Parse(escenario["json"]);
                         GameObject itemNuevo = Instantiate(prefabItemListado);
-                        itemNuevo.transform.Find("Nombre").GetComponent<Text>().text = jsonIzq["nombre"].Value;
-                        itemNuevo.GetComponent<EscenarioListado>().json = jsonIzq;
+                        itemNuevo.transform.Find("Nombre").GetComponent<Text>().text = jsonEscenario["nombre"].Value;
+                        itemNuevo.GetComponent<EscenarioListado>().json = jsonEscenario;
                         itemNuevo.GetComponent<EscenarioListado>().id = escenario["id"].AsInt;
                         itemNuevo.transform.SetParent(listado.transform);
                         // The badge shows the highest of the four values; 0 shows none, and any
                         // other value needs a matching child under "Insignia".
-                        var dificultad = Mathf.Max(
+                        var progreso = Mathf.Max(
                             escenario["e"].AsInt,
                             escenario["l"].AsInt,
                             escenario["d"].AsInt,
                             escenario["p"].AsInt
                         );
-                        if (dificultad > 0) {
-                            itemNuevo.transform.Find("Insignia").Find(dificultad.ToString()).gameObject.SetActive(true);
+                        if (progreso > 0) {
+                            itemNuevo.transform.Find("Insignia").Find(progreso.ToString()).gameObject.SetActive(true);
                         }
                     }
                     // Value 1 scrolls to the top of the list.
@@ -103,20 +103,20 @@ public class EscenariosPersonalizadosHelper : MonoBehaviour
                                                     JSONArray escenariosReintento = responseReintento["scenarios"].AsArray;
                                                     foreach (JSONNode escenario in escenariosReintento)
                                                     {
-                                                        JSONNode jsonIzq = JSON.Parse(escenario["json"]);
+                                                        JSONNode jsonEscenario = JSON.Parse(escenario["json"]);
                                                         GameObject itemNuevo = Instantiate(prefabItemListado);
-                                                        itemNuevo.transform.Find("Nombre").GetComponent<Text>().text = jsonIzq["nombre"].Value;
-                                                        itemNuevo.GetComponent<EscenarioListado>().json = jsonIzq;
+                                                        itemNuevo.transform.Find("Nombre").GetComponent<Text>().text = jsonEscenario["nombre"].Value;
+                                                        itemNuevo.GetComponent<EscenarioListado>().json = jsonEscenario;
                                                         itemNuevo.GetComponent<EscenarioListado>().id = escenario["id"].AsInt;
                                                         itemNuevo.transform.SetParent(listado.transform);
-                                                        var dificultad = Mathf.Max(
+                                                        var progreso = Mathf.Max(
                                                             escenario["e"].AsInt,
                                                             escenario["l"].AsInt,
                                                             escenario["d"].AsInt,
                                                             escenario["p"].AsInt
                                                         );
-                                                        if (dificultad > 0) {
-                                                            itemNuevo.transform.Find("Insignia").Find(dificultad.ToString()).gameObject.SetActive(true);
+                                                        if (progreso > 0) {
+                                                            itemNuevo.transform.Find("Insignia").Find(progreso.ToString()).gameObject.SetActive(true);
                                                         }
                                                     }
                                                     scrollbar.GetComponent<Scrollbar>().value = 1;

@@ -112,7 +112,7 @@ public class RobotMovimientoHelper : MonoBehaviour
         GameObject robotClone;
         // Height above the board for each model, reused below after the robot is moved onto square
         // (1,1).
-        float posicionEnZ = (float) 0.3;
+        float posicionEnY = (float) 0.3;
         
         if (robot is RobotExplorador)
         {
@@ -121,24 +121,24 @@ public class RobotMovimientoHelper : MonoBehaviour
         else if (robot is RobotLaserbot)
         {
             robotClone = Instantiate(prefabRobotLaserbot, new Vector3(1, (float) 0.7, 1), Quaternion.Euler(0,90,0));
-            posicionEnZ = (float) 0.7;
+            posicionEnY = (float) 0.7;
         }
         else if (robot is RobotDrone)
         {
             robotClone = Instantiate(prefabRobotDrone, new Vector3(1, (float) 0.3, 1), Quaternion.Euler(0,90,0));
-            posicionEnZ = (float) 1;
+            posicionEnY = (float) 1;
         }
         else
         {
             robotClone = Instantiate(prefabRobotPerrobot, new Vector3(1, (float) 0.37, 1), Quaternion.Euler(0,90,0));
-            posicionEnZ = (float) 0.37;
+            posicionEnY = (float) 0.37;
         }
 
         robot.componenteGrafico = robotClone;
         // Parented to the map before positioning, so the final position is set in world space.
         robotClone.transform.SetParent(padreMapa.transform);
         robotClone.transform.position = new Vector3(robot.getMapa().getCasilleros()[new Punto(1, 1)].componenteGrafico.transform.position.x,
-            posicionEnZ,
+            posicionEnY,
             robot.getMapa().getCasilleros()[new Punto(1, 1)].componenteGrafico.transform.position.z);
         camaraHelper.GetComponent<CamaraHelper>().activarCamaraPrincipal();
         camaraHelper.GetComponent<CamaraHelper>().setCamaraRobot(robotClone.transform.Find("camara").gameObject);
