@@ -152,10 +152,10 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
                 bool encontrada = false;
                 while (!encontrada && i >= 0)
                 {
-                    if (transform.parent.transform.GetChild(i).transform.transform.tag == "sentenciaEstructura")
+                    if (transform.parent.GetChild(i).tag == "sentenciaEstructura")
                     {
                         encontrada = true;
-                        GameObject condicion = transform.parent.transform.GetChild(i).Find("condicion").gameObject;
+                        GameObject condicion = transform.parent.GetChild(i).Find("condicion").gameObject;
                         condicion.SetActive(true);
 
                         condicion.transform.Find("nombre").GetComponent<Text>().text = transform.Find("nombre").GetComponent<Text>().text;
@@ -171,7 +171,7 @@ public class Draggable : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         } else if (transform.tag == "sentenciaFin")
         {
             transform.SetParent(originalParent);
-            transform.SetSiblingIndex(GetComponent<Draggable>().estructuraAsociada.transform.GetSiblingIndex() + 1);
+            transform.SetSiblingIndex(estructuraAsociada.transform.GetSiblingIndex() + 1);
             parentToReturnTo = placeholder.transform.parent;
         }
         else

@@ -67,7 +67,7 @@ public class ProgramaHelper : MonoBehaviour
         {
             // Example: punto 4 of 10 gives 0.4, so the position becomes 1 - 0.4 - 0.6*0.25 = 0.45,
             // leaving a quarter of the remaining gap as margin.
-            float normalizedPosition = (float) punto/(float) cantInstrucciones;
+            float normalizedPosition = (float) punto/cantInstrucciones;
             programaUI.transform.parent.GetComponent<ScrollRect>().verticalNormalizedPosition = 1 -normalizedPosition - (1-normalizedPosition)*0.25f;
         }
     }
@@ -240,32 +240,32 @@ public class ProgramaHelper : MonoBehaviour
     {
         botonEjecutar.GetComponent<Button>().enabled = false;
         Color c = botonEjecutar.GetComponent<Image>().color;
-        c.a = (float) 0.2;
+        c.a = 0.2f;
         botonEjecutar.GetComponent<Image>().color = c;
         
         botonBorrar.GetComponent<Button>().enabled = false;
         c = botonBorrar.GetComponent<Image>().color;
-        c.a = (float) 0.2;
+        c.a = 0.2f;
         botonBorrar.GetComponent<Image>().color = c;
         
         botonCambiarRobot.GetComponent<Button>().enabled = false;
         c = botonCambiarRobot.GetComponent<Image>().color;
-        c.a = (float) 0.2;
+        c.a = 0.2f;
         botonCambiarRobot.GetComponent<Image>().color = c;
         
         botonTutoriales.GetComponent<Button>().enabled = false;
         c = botonTutoriales.GetComponent<Image>().color;
-        c.a = (float) 0.2;
+        c.a = 0.2f;
         botonTutoriales.GetComponent<Image>().color = c;
         
         botonBadge.GetComponent<Button>().enabled = false;
         c = botonBadge.GetComponent<Image>().color;
-        c.a = (float) 0.2;
+        c.a = 0.2f;
         botonBadge.GetComponent<Image>().color = c;
         
         botonSalir.GetComponent<Button>().enabled = false;
         c = botonSalir.GetComponent<Image>().color;
-        c.a = (float) 0.2;
+        c.a = 0.2f;
         botonSalir.GetComponent<Image>().color = c;
         
         botonParar.gameObject.SetActive(true);

@@ -112,26 +112,26 @@ public class RobotMovimientoHelper : MonoBehaviour
         GameObject robotClone;
         // Height above the board for each model, reused below after the robot is moved onto square
         // (1,1).
-        float posicionEnY = (float) 0.3;
+        float posicionEnY = 0.3f;
         
         if (robot is RobotExplorador)
         {
-            robotClone = Instantiate(prefabRobotExplorador, new Vector3(1, (float) 0.3, 1), Quaternion.Euler(0,90,0));
+            robotClone = Instantiate(prefabRobotExplorador, new Vector3(1, 0.3f, 1), Quaternion.Euler(0,90,0));
         }
         else if (robot is RobotLaserbot)
         {
-            robotClone = Instantiate(prefabRobotLaserbot, new Vector3(1, (float) 0.7, 1), Quaternion.Euler(0,90,0));
-            posicionEnY = (float) 0.7;
+            robotClone = Instantiate(prefabRobotLaserbot, new Vector3(1, 0.7f, 1), Quaternion.Euler(0,90,0));
+            posicionEnY = 0.7f;
         }
         else if (robot is RobotDrone)
         {
-            robotClone = Instantiate(prefabRobotDrone, new Vector3(1, (float) 0.3, 1), Quaternion.Euler(0,90,0));
-            posicionEnY = (float) 1;
+            robotClone = Instantiate(prefabRobotDrone, new Vector3(1, 0.3f, 1), Quaternion.Euler(0,90,0));
+            posicionEnY = 1f;
         }
         else
         {
-            robotClone = Instantiate(prefabRobotPerrobot, new Vector3(1, (float) 0.37, 1), Quaternion.Euler(0,90,0));
-            posicionEnY = (float) 0.37;
+            robotClone = Instantiate(prefabRobotPerrobot, new Vector3(1, 0.37f, 1), Quaternion.Euler(0,90,0));
+            posicionEnY = 0.37f;
         }
 
         robot.componenteGrafico = robotClone;
